@@ -52,4 +52,16 @@ static class App {
 class Fichier {
     public string Chemin, Url, Sha512;
     public long Taille;
+    public bool AJour() {
+        string chemin = System.IO.Path.Combine(App.Jeu, Chemin);
+        if (!System.IO.File.Exists(chemin) || new System.IO.FileInfo(chemin).Length != Taille) return false;
+        using (var f = System.IO.File.OpenRead(chemin)) using (var sha = System.Security.Cryptography.SHA512.Create())
+            return System.BitConverter.ToString(sha.ComputeHash(f)).Replace("-", "").Equals(Sha512, System.StringComparison.OrdinalIgnoreCase);
+    }
+    public async System.Threading.Tasks.Task Telecharger(System.Net.WebClient web) {
+        string chemin = System.IO.Path.Combine(App.Jeu, Chemin);
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(chemin));
+        await web.DownloadFileTaskAsync(Url, chemin);
+        if (!AJour()) throw new System.IO.InvalidDataException(Chemin + " : reçu incorrect");
+    }
 }
